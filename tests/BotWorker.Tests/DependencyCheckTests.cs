@@ -34,13 +34,19 @@ namespace BotWorker.Tests
             Assert.All(dependencies, dependency => Assert.Equal(ownStatus == null, dependency.Status == null));
         }
 
-        [Fact]
-        public async Task MissingTokenGetsEmpty401()
+        [Theory]
+        [InlineData(null, "")]
+        [InlineData("wrong", "Invalid Token")]
+        public async Task MissingOrWrongTokenGets401(string token, string body)
         {
+            if (token != null)
+            {
+                _client.DefaultRequestHeaders.Add("token", token);
+            }
             HttpResponseMessage response = await _client.GetAsync("api/DependencyCheck");
 
             Assert.Equal(HttpStatusCode.Unauthorized, response.StatusCode);
-            Assert.Equal("", await response.Content.ReadAsStringAsync());
+            Assert.Equal(body, await response.Content.ReadAsStringAsync());
         }
     }
 }

@@ -40,8 +40,8 @@ namespace BotWorker.ApiPlayground
             // matches a single token.
             if (Options.Token != header)
             {
-                // The 401 and body are written before returning Fail, so the response has already
-                // begun when the authorization pipeline later issues its own challenge.
+                // The 401 and body are written before returning Fail; the challenge below leaves
+                // this started response alone.
                 Request.HttpContext.Response.StatusCode = StatusCodes.Status401Unauthorized;
                 await Request.HttpContext.Response.WriteAsync("Invalid Token");
                 return await Task.FromResult(AuthenticateResult.Fail("Invalid Token."));
@@ -53,6 +53,14 @@ namespace BotWorker.ApiPlayground
             {
                 Properties = { ExpiresUtc = DateTimeOffset.UtcNow.AddHours(1)}
             }));
+        }
+
+        //
+        // Summary:
+        //     Challenges only a response that a wrong token has not already written.
+        protected override Task HandleChallengeAsync(AuthenticationProperties properties)
+        {
+            return Response.HasStarted ? Task.CompletedTask : base.HandleChallengeAsync(properties);
         }
     }
 
