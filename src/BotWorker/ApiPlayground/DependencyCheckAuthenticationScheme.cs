@@ -33,7 +33,7 @@ namespace BotWorker.ApiPlayground
             {
                 // A missing header fails without writing a body; the normal challenge then
                 // produces the response.
-                return await Task.FromResult(AuthenticateResult.Fail("Header Not Found."));
+                return AuthenticateResult.Fail("Header Not Found.");
             }
 
             // StringValues compares as a string here; a header repeated with several values never
@@ -44,15 +44,15 @@ namespace BotWorker.ApiPlayground
                 // this started response alone.
                 Request.HttpContext.Response.StatusCode = StatusCodes.Status401Unauthorized;
                 await Request.HttpContext.Response.WriteAsync("Invalid Token");
-                return await Task.FromResult(AuthenticateResult.Fail("Invalid Token."));
+                return AuthenticateResult.Fail("Invalid Token.");
             }
 
             // The identity is given an authentication type, so IsAuthenticated is true even though
             // it carries no claims.
-            return await Task.FromResult(AuthenticateResult.Success(new(new(new ClaimsIdentity(DependencyCheckAuthenticationDefaults.AuthenticationType)), DependencyCheckAuthenticationDefaults.AuthenticationScheme)
+            return AuthenticateResult.Success(new(new(new ClaimsIdentity(DependencyCheckAuthenticationDefaults.AuthenticationType)), DependencyCheckAuthenticationDefaults.AuthenticationScheme)
             {
                 Properties = { ExpiresUtc = DateTimeOffset.UtcNow.AddHours(1)}
-            }));
+            });
         }
 
         //
